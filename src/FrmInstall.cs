@@ -210,7 +210,7 @@ namespace Install
                 SetProgress("Buscando la última versión...", 5);
 
                 //Get Download Url
-                var installUri = new Uri(INSTALL_URL);
+                var installUri = new Uri(Environment.GetEnvironmentVariable("INSTALL_URL") ?? INSTALL_URL);
                 var versionUri = new Uri(installUri, VERSION_FILE);
                 var client = new WebClient();
                

@@ -1,0 +1,136 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using MyCasterLib.Class;
+using Xunit;
+
+namespace Install.Tests
+{
+    public class FrmInstallTests
+    {
+        private static Label PathLabel(Form form, string path)
+        {
+            return form.Controls["backImageBox"].Controls.OfType<Label>().Single(l => l.Text == path);
+        }
+
+        private static string StubServer()
+        {
+            var setup = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "stubs", "setup");
+            return new Uri(Path.GetFullPath(setup) + Path.DirectorySeparatorChar).AbsoluteUri;
+        }
+
+        /// <summary>Ticks the terms box, presses the button and pumps events until "Abrir" shows.</summary>
+        private static void RunInstall(Form form)
+        {
+            ((CheckBox)form.Controls["chkTerms"]).Checked = true;
+            ((Button)form.Controls["btnInstall"]).PerformClick();
+            var clock = Stopwatch.StartNew();
+            while (!form.Controls["btnOpen"].Visible && clock.Elapsed < TimeSpan.FromSeconds(60))
+            {
+                Application.DoEvents();
+            }
+            Assert.True(form.Controls["btnOpen"].Visible, "the install did not finish");
+        }
+
+        [Fact]
+        public void StartShowsDefaultPathAndTermsGateTheInstallButton()
+        {
+            using (var env = new TestEnvironment())
+            using (var form = TestEnvironment.ShowForm())
+            {
+                var installPath = Path.Combine(env.Folder("ProgramFiles"), "MyCaster");
+                Assert.True(PathLabel(form, installPath).Visible);
+
+                var terms = (CheckBox)form.Controls["chkTerms"];
+                var install = form.Controls["btnInstall"];
+                Assert.False(install.Enabled);
+                terms.Checked = true;
+                Assert.True(install.Enabled);
+                terms.Checked = false;
+                Assert.False(install.Enabled);
+            }
+        }
+
+        [Fact]
+        public void UpdateStartUsesSavedPath()
+        {
+            using (var env = new TestEnvironment())
+            {
+                var savedPath = env.Folder("Saved");
+                MCCommon.WriteCasterInfo("MyCasterPath", savedPath);
+                MCCommon.WriteCasterInfo("Version", "1.0.0");
+
+                using (var form = TestEnvironment.ShowForm("update"))
+                {
+                    Assert.False(PathLabel(form, savedPath).Visible);
+                    Assert.False(form.Controls["btnChangePath"].Visible);
+                    Assert.Equal("Update", form.Controls["btnInstall"].Text);
+                }
+            }
+        }
+
+        [Fact]
+        public void InstallUnpacksRegistersAndMakesShortcut()
+        {
+            using (var env = new TestEnvironment())
+            {
+                env.SetVariable("INSTALL_URL", StubServer());
+                var riotPath = env.AddRiotClient();
+                var installPath = Path.Combine(env.Folder("ProgramFiles"), "MyCaster");
+
+                using (var form = TestEnvironment.ShowForm())
+                {
+                    RunInstall(form);
+                }
+
+                Assert.True(File.Exists(Path.Combine(installPath, "MyCaster.exe")));
+                Assert.True(File.Exists(Path.Combine(installPath, "resources", "placeholder.dat")));
+                Assert.False(File.Exists(Path.Combine(installPath, "1.2.0.zip")));
+                Assert.False(File.Exists(Path.Combine(installPath, "Uninstall.exe")));
+                Assert.True(File.Exists(Path.Combine(MCCommon.FilesPath(), "Uninstall.exe")));
+                Assert.True(File.Exists(Path.Combine(installPath, "Install.exe")));
+
+                var info = MCCommon.GetInstallInfo();
+                Assert.Equal(installPath, info.Path);
+                Assert.Equal("1.2.0", info.Version);
+                Assert.Equal(riotPath, info.RiotPath);
+
+                using (var key = Registry.CurrentUser.OpenSubKey(TestEnvironment.UninstallKey))
+                {
+                    Assert.Equal("1.2.0", key.GetValue("DisplayVersion"));
+                    Assert.Equal("\"" + Path.Combine(MCCommon.FilesPath(), "Uninstall.exe") + "\"", key.GetValue("UninstallString"));
+                    Assert.Equal(1, key.GetValue("NoModify"));
+                    Assert.IsType<int>(key.GetValue("EstimatedSize"));
+                }
+
+                Assert.Contains("TargetPath=" + Path.Combine(installPath, "MyCaster.exe"),
+                    File.ReadAllLines(Path.Combine(env.Root, "MyCaster.lnk")));
+            }
+        }
+
+        [Fact]
+        public void UpdateInstallsNewVersionIntoSavedPath()
+        {
+            using (var env = new TestEnvironment())
+            {
+                env.SetVariable("INSTALL_URL", StubServer());
+                env.Folder(Path.Combine("config", "MyCaster"));
+                var savedPath = env.Folder("Saved");
+                MCCommon.WriteCasterInfo("MyCasterPath", savedPath);
+                MCCommon.WriteCasterInfo("Version", "1.0.0");
+                MCCommon.WriteCasterInfo("RiotPath", env.AddRiotClient());
+
+                using (var form = TestEnvironment.ShowForm("update"))
+                {
+                    RunInstall(form);
+                }
+
+                Assert.True(File.Exists(Path.Combine(savedPath, "MyCaster.exe")));
+                Assert.Equal("1.2.0", MCCommon.GetInstallInfo().Version);
+            }
+        }
+    }
+}
