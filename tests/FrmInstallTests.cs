@@ -1,7 +1,7 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using MyCasterLib.Class;
@@ -22,17 +22,25 @@ namespace Install.Tests
             return new Uri(Path.GetFullPath(setup) + Path.DirectorySeparatorChar).AbsoluteUri;
         }
 
-        /// <summary>Ticks the terms box, presses the button and pumps events until "Abrir" shows.</summary>
+        /// <summary>Ticks the terms box, presses Install and pumps events until "Abrir" shows.</summary>
         private static void RunInstall(Form form)
         {
             ((CheckBox)form.Controls["chkTerms"]).Checked = true;
             ((Button)form.Controls["btnInstall"]).PerformClick();
-            var clock = Stopwatch.StartNew();
-            while (!form.Controls["btnOpen"].Visible && clock.Elapsed < TimeSpan.FromSeconds(60))
+            // A failed install stops in CloseWithError's message box, which waits for a click: end the run instead.
+            using (new System.Threading.Timer(_ => ExitWith("the install did not finish in 60 s"), null, 60000, Timeout.Infinite))
             {
-                Application.DoEvents();
+                while (!form.Controls["btnOpen"].Visible)
+                {
+                    Application.DoEvents();
+                }
             }
-            Assert.True(form.Controls["btnOpen"].Visible, "the install did not finish");
+        }
+
+        private static void ExitWith(string message)
+        {
+            Console.Error.WriteLine(message);
+            Environment.Exit(1);
         }
 
         [Fact]
