@@ -98,7 +98,8 @@ namespace Install.Tests
                 Assert.True(File.Exists(Path.Combine(installPath, "resources", "placeholder.dat")));
                 Assert.False(File.Exists(Path.Combine(installPath, "1.2.0.zip")));
                 Assert.False(File.Exists(Path.Combine(installPath, "Uninstall.exe")));
-                Assert.True(File.Exists(Path.Combine(MCCommon.FilesPath(), "Uninstall.exe")));
+                var uninstaller = Path.Combine(MCCommon.FilesPath(), "Uninstall.exe");
+                Assert.True(File.Exists(uninstaller));
                 Assert.True(File.Exists(Path.Combine(installPath, "Install.exe")));
 
                 var info = MCCommon.GetInstallInfo();
@@ -109,7 +110,7 @@ namespace Install.Tests
                 using (var key = Registry.CurrentUser.OpenSubKey(TestEnvironment.UninstallKey))
                 {
                     Assert.Equal("1.2.0", key.GetValue("DisplayVersion"));
-                    Assert.Equal("\"" + Path.Combine(MCCommon.FilesPath(), "Uninstall.exe") + "\"", key.GetValue("UninstallString"));
+                    Assert.Equal("\"" + uninstaller + "\"", key.GetValue("UninstallString"));
                     Assert.Equal(1, key.GetValue("NoModify"));
                     Assert.IsType<int>(key.GetValue("EstimatedSize"));
                 }
@@ -125,7 +126,7 @@ namespace Install.Tests
             using (var env = new TestEnvironment())
             {
                 env.SetVariable("INSTALL_URL", StubServer());
-                env.Folder(Path.Combine("config", "MyCaster"));
+                Directory.CreateDirectory(MCCommon.FilesPath());
                 var savedPath = env.Folder("Saved");
                 MCCommon.WriteCasterInfo("MyCasterPath", savedPath);
                 MCCommon.WriteCasterInfo("Version", "1.0.0");
