@@ -298,9 +298,9 @@ namespace Install
 
                             size+=entry.Length;
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
-
+                            CloseWithError($"Imposible instalar {entry.FullName}: {ex.Message}");
                         }
                         SetProgress(entry.FullName, 50);
                     }
@@ -407,11 +407,11 @@ namespace Install
 
             var targetDir = Environment.GetFolderPath(Environment.SpecialFolder.Startup);
 
-            CreateShortcut("MyCaster", targetDir, Path.Combine(Info.Path, "MyCaster"));
+            CreateShortcut("MyCaster", targetDir, Path.Combine(InstallationPath, "MyCaster"));
 
             targetDir = Environment.GetFolderPath(Environment.SpecialFolder.Programs);
 
-            CreateShortcut("MyCaster", targetDir, Path.Combine(Info.Path, "MyCaster"));
+            CreateShortcut("MyCaster", targetDir, Path.Combine(InstallationPath, "MyCaster"));
         }
 
         private static void CreateShortcut(string shortcutName, string shortcutPath, string targetFileLocation)
@@ -434,6 +434,7 @@ namespace Install
                 foreach (Process p in Process.GetProcessesByName("MyCaster"))
                 {
                     p.Kill();
+                    p.WaitForExit();
                 }
             }
             catch (Exception)

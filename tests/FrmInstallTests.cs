@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -120,17 +121,24 @@ namespace Install.Tests
             }
         }
 
+        /// <summary>Saves an install of version 1.0.0 in the folder "Saved" to update from the stand-in server.</summary>
+        private static string SavedInstall(TestEnvironment env)
+        {
+            env.SetVariable("INSTALL_URL", StubServer());
+            Directory.CreateDirectory(MCCommon.FilesPath());
+            var savedPath = env.Folder("Saved");
+            MCCommon.WriteCasterInfo("MyCasterPath", savedPath);
+            MCCommon.WriteCasterInfo("Version", "1.0.0");
+            MCCommon.WriteCasterInfo("RiotPath", env.AddRiotClient());
+            return savedPath;
+        }
+
         [Fact]
         public void UpdateInstallsNewVersionIntoSavedPath()
         {
             using (var env = new TestEnvironment())
             {
-                env.SetVariable("INSTALL_URL", StubServer());
-                Directory.CreateDirectory(MCCommon.FilesPath());
-                var savedPath = env.Folder("Saved");
-                MCCommon.WriteCasterInfo("MyCasterPath", savedPath);
-                MCCommon.WriteCasterInfo("Version", "1.0.0");
-                MCCommon.WriteCasterInfo("RiotPath", env.AddRiotClient());
+                var savedPath = SavedInstall(env);
 
                 using (var form = TestEnvironment.ShowForm("update"))
                 {
@@ -140,6 +148,55 @@ namespace Install.Tests
                 Assert.True(File.Exists(Path.Combine(savedPath, "MyCaster.exe")));
                 Assert.Equal("1.2.0", MCCommon.GetInstallInfo().Version);
             }
+        }
+
+        [Fact]
+        public void UpdateStopsWithAnErrorWhenAFileCannotBeReplaced()
+        {
+            using (var env = new TestEnvironment())
+            {
+                // A folder where MyCaster.exe goes can't be overwritten, as a file still in use can't.
+                Directory.CreateDirectory(Path.Combine(SavedInstall(env), "MyCaster.exe"));
+
+                // CloseWithError ends the process it runs in, so the update runs in a process of its own.
+                var start = new ProcessStartInfo("mono", "\"" + new Uri(typeof(FrmInstallTests).Assembly.CodeBase).LocalPath + "\"")
+                {
+                    UseShellExecute = false,
+                    RedirectStandardOutput = true,
+                };
+                using (var update = Process.Start(start))
+                {
+                    var output = update.StandardOutput.ReadToEnd();
+                    update.WaitForExit();
+
+                    Assert.Contains("message box", output);
+                    Assert.Equal(1, update.ExitCode);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The update in its own process: closes any message box as its user would, and returns 0
+        /// once "Abrir" shows.
+        /// </summary>
+        [STAThread]
+        public static int Main()
+        {
+            var answer = new System.Windows.Forms.Timer { Interval = 100 };
+            answer.Tick += (sender, e) =>
+            {
+                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => !(f is FrmInstall)).ToList())
+                {
+                    Console.WriteLine("message box");
+                    box.Close();
+                }
+            };
+            answer.Start();
+            using (var form = TestEnvironment.ShowForm("update"))
+            {
+                RunInstall(form);
+            }
+            return 0;
         }
     }
 }
