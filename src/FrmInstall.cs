@@ -43,7 +43,6 @@ namespace Install
             
             this.IsUpdating = args.Length > 0 && args[0].ToLower().Equals("update");
 
-            var logo = Resources.mycaster_logo;
             var pictureBox = new PictureBox()
             {
                 Parent = backImageBox,
@@ -279,7 +278,6 @@ namespace Install
                 using (FileStream zipToOpen = File.OpenRead(zipPath))
                 using (var archive = new ZipArchive(zipToOpen))
                 {
-                    var dirs = archive.Entries.Where(x => String.IsNullOrEmpty(x.Name)).ToList();
                     var files = archive.Entries.Where(x => !String.IsNullOrEmpty(x.Name)).ToList();
 
                     foreach (ZipArchiveEntry entry in files)
@@ -385,7 +383,7 @@ namespace Install
         private void UninstallRegistryInit()
         {
             //I know this looks gross, but is easy to maintain and read
-            var mycasterPath = Path.Combine(InstallationPath, "MyCaster.exe") ?? "";
+            var mycasterPath = Path.Combine(InstallationPath, "MyCaster.exe");
 
             MCCommon.WriteUninstallInfo("Contact", "contact@vendor.example", RegistryValueKind.String);
             MCCommon.WriteUninstallInfo("DisplayIcon", mycasterPath, RegistryValueKind.String);
