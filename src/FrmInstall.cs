@@ -46,10 +46,10 @@ namespace Install
             var pictureBox = new PictureBox()
             {
                 Parent = backImageBox,
-                Image = Properties.Resources.mycaster_logo,
+                Image = Resources.mycaster_logo,
                 Width = 512,
                 Height = 138,
-                Location = new System.Drawing.Point(154, 34),
+                Location = new Point(154, 34),
                 BackColor = Color.Transparent
             };
             pictureBox.BringToFront();
@@ -57,7 +57,7 @@ namespace Install
             lblInstallationPath = new Label()
             {
                 Parent = backImageBox,
-                Font = new System.Drawing.Font("Figtree", 12, FontStyle.Bold),
+                Font = new Font("Figtree", 12, FontStyle.Bold),
                 BackColor = Color.Transparent,
                 ForeColor = Color.White,
                 Size = new Size(776, 27),
@@ -67,7 +67,7 @@ namespace Install
             lblInstalling = new Label()
             {
                 Parent = backImageBox,
-                Font = new System.Drawing.Font("Figtree", 15.75F, FontStyle.Bold),
+                Font = new Font("Figtree", 15.75F, FontStyle.Bold),
                 BackColor = Color.Transparent,
                 ForeColor = Color.White,
                 Size = new Size(776, 49),
@@ -79,7 +79,7 @@ namespace Install
             lblDoing = new Label()
             {
                 Parent = backImageBox,
-                Font = new System.Drawing.Font("Figtree", 12, FontStyle.Bold),
+                Font = new Font("Figtree", 12, FontStyle.Bold),
                 BackColor = Color.Transparent,
                 ForeColor = Color.White,
                 Size = new Size(776, 27),
@@ -92,7 +92,7 @@ namespace Install
                 new LinkLabel()
                 {
                     Parent = backImageBox,
-                    Font = new System.Drawing.Font("Figtree", 10, FontStyle.Bold),
+                    Font = new Font("Figtree", 10, FontStyle.Bold),
                     BackColor = Color.Transparent,
                     ForeColor = Color.White,
                     Location = new Point(30, 311),
@@ -227,7 +227,7 @@ namespace Install
 
                 var url = new Uri(installUri, CurrentVersionStr + ".zip");
 
-                var riotPath = MyCasterLib.Class.MCCommon.GetRiotClientPath();
+                var riotPath = MCCommon.GetRiotClientPath();
 
                 // Ask user if we can't find Riot Path
                 if (!File.Exists(riotPath))
@@ -262,7 +262,7 @@ namespace Install
                 {
                     client.DownloadFile(url, zipPath);
                 }
-                catch (System.Exception)
+                catch (Exception)
                 {
                     CloseWithError("Imposible conectar a los servidores de MyCaster. Prueba más tarde.");
                 }
