@@ -469,7 +469,7 @@ namespace Install
         private void btnChangePath_Click(object sender, EventArgs e)
         {
             var rootPath = Environment.GetEnvironmentVariable(Environment.SpecialFolder.ProgramFiles.ToString());
-            var passed = Path.Combine(rootPath, "MyCaster");
+            var defaultInstallationPath = Path.Combine(rootPath, "MyCaster");
 
             do
             {
@@ -488,7 +488,7 @@ namespace Install
 
             if (InstallationPath.Equals(rootPath))
             {
-                InstallationPath = passed;
+                InstallationPath = defaultInstallationPath;
             }
 
             lblInstallationPath.Text = InstallationPath;
